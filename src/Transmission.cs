@@ -25,7 +25,7 @@ public class Transmission : Control
 	public float OffSet;
 	public float BottomPadding = 0;
 
-	private int tmp;
+	private int framesOutOfStay;
 	private bool HovOff;
 	public ButtonState buttonState;
 
@@ -47,7 +47,7 @@ public class Transmission : Control
 
 		ControlRect = new Rect(width, height, Screen.height * ButtonSize , Screen.height* ButtonSize * 2.0f);
 		moveUp = true;
-		tmp =0;
+		framesOutOfStay =0;
     }
 	
 	// Update is called once per frame
@@ -77,19 +77,19 @@ public class Transmission : Control
 				break;
 			}
 
-			// tmp counts frames spent outside Stay. A held press flips moveUp once, and then more
-			// than five frames outside Stay are needed before it can flip again.
+			// framesOutOfStay counts frames spent outside Stay. A held press flips moveUp once, and then
+			// more than five frames outside Stay are needed before it can flip again.
 			if(buttonState == ButtonState.Stay)
 			{
-				if(tmp > 5)
+				if(framesOutOfStay > 5)
 				{
-					tmp = 0;
+					framesOutOfStay = 0;
 					moveUp = !moveUp;
 				}
 			}
 			else
 			{
-				tmp++;
+				framesOutOfStay++;
 			}
 
 		}

@@ -70,11 +70,11 @@ public class gGame : MonoBehaviour {
 		// tutorial show
 		if(PlayerPrefs.HasKey("tutorial"))
 		{
-			int temp = PlayerPrefs.GetInt("tutorial");
-			if(temp > 0)
+			int tutorialsLeft = PlayerPrefs.GetInt("tutorial");
+			if(tutorialsLeft > 0)
 			{
-				temp--;
-				PlayerPrefs.SetInt("tutorial", temp);
+				tutorialsLeft--;
+				PlayerPrefs.SetInt("tutorial", tutorialsLeft);
 				
 				SetPause(true);
 				screenTut.SetActive(true);
@@ -236,14 +236,14 @@ public class gGame : MonoBehaviour {
 	//save shit
 	
 	int GetLevelStar() {
-		int started = 0;
+		int stars = 0;
 		string lvl = "lvl" + p_currentLevel.ToString();
 
 		if (PlayerPrefs.HasKey (lvl)) {
-			started = (PlayerPrefs.GetInt (lvl));
+			stars = (PlayerPrefs.GetInt (lvl));
 		}
 
-		return started;
+		return stars;
 	}
 	
 	/// <summary>

@@ -53,15 +53,15 @@ public class gLevels : MonoBehaviour {
 			}
 			else
 			{
-				int started = 0;
+				int stars = 0;
 				string lvl = "lvl" + (i+1).ToString();
 				
 				if (PlayerPrefs.HasKey (lvl)) {
-					started = (PlayerPrefs.GetInt (lvl));
+					stars = (PlayerPrefs.GetInt (lvl));
 				}
 				// Saved counts outside 0 to 3 leave the sprite unchanged.
-				if(started >= 0 && started < 4)
-					btn[i].transform.FindChild("Image").GetComponent<UnityEngine.UI.Image>().sprite = star[started];
+				if(stars >= 0 && stars < 4)
+					btn[i].transform.FindChild("Image").GetComponent<UnityEngine.UI.Image>().sprite = star[stars];
 			}
 			
 		}
