@@ -27,7 +27,7 @@ public class gLevels : MonoBehaviour {
 		
 		Debug.Log("Ended levels: ");
 		Debug.Log(p_endedLevel);
-		UpdateStars(6);
+		UpdateStars(p_maxLevel);
 	}
 	
 	/// <summary>
