@@ -77,9 +77,6 @@ public class WheelControl : Control
 
     void UpdateWheel(Vector2 position, Vector2 delta)
     {
-        delta.x *= 1;
-        delta.y *= 1;
-
         // Horizontal drag turns opposite ways above and below the centre, and vertical drag turns
         // opposite ways on the left and right sides.
         if (position.y > ControlRect.center.y)
