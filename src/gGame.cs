@@ -126,9 +126,8 @@ public class gGame : MonoBehaviour {
 		if(Time.frameCount % 5 == 0)
 		{
 			p_Time =  (int)myTimer;
-			string sec = string.Empty;
             int hund = (int)((myTimer % 1) * 100);
-			sec = p_Time.ToString() + ":" + hund.ToString();  
+			string sec = p_Time.ToString() + ":" + hund.ToString();  
 
 			textTime.GetComponent<UnityEngine.UI.Text>().text = "Time: " + sec; 
 		}
@@ -179,11 +178,11 @@ public class gGame : MonoBehaviour {
 
 		// Stars depend on seconds left: above 9920 (under 80 s used) gives 3, above 9870 gives 2,
 		// above 9800 gives 1.
-		if (p_Time > (9920)) {
+		if (p_Time > 9920) {
 			p_levelStars = 3;
-		} else if (p_Time > (9870)) {
+		} else if (p_Time > 9870) {
 			p_levelStars = 2;
-		} else if (p_Time > (9800)) {
+		} else if (p_Time > 9800) {
 			p_levelStars = 1;
 		} else {
 			p_levelStars = 0;
@@ -240,7 +239,7 @@ public class gGame : MonoBehaviour {
 		string lvl = "lvl" + p_currentLevel.ToString();
 
 		if (PlayerPrefs.HasKey (lvl)) {
-			stars = (PlayerPrefs.GetInt (lvl));
+			stars = PlayerPrefs.GetInt (lvl);
 		}
 
 		return stars;
@@ -256,7 +255,7 @@ public class gGame : MonoBehaviour {
 		string lvl = "lvl" + p_currentLevel.ToString();
 		
 		if (PlayerPrefs.HasKey (lvl)) {
-			intStars = (PlayerPrefs.GetInt(lvl));
+			intStars = PlayerPrefs.GetInt(lvl);
 			if (intStars < stars) {
 				PlayerPrefs.SetInt (lvl, stars);
 				Debug.Log("saved stars: ");
@@ -274,16 +273,16 @@ public class gGame : MonoBehaviour {
 	/// </summary>
 	void LoadPlayerData() {
 		if (PlayerPrefs.HasKey ("pclevel")) {
-			p_currentLevel = (PlayerPrefs.GetInt("pclevel"));
+			p_currentLevel = PlayerPrefs.GetInt("pclevel");
 		}
 		if (PlayerPrefs.HasKey ("pelevel")) {
-			p_endedLevel = (PlayerPrefs.GetInt("pelevel"));
+			p_endedLevel = PlayerPrefs.GetInt("pelevel");
 		}
 		if (PlayerPrefs.HasKey ("pscore")) {
-			p_Score = (PlayerPrefs.GetInt("pscore"));
+			p_Score = PlayerPrefs.GetInt("pscore");
 		}
 		if (PlayerPrefs.HasKey ("pmoney")) {
-			p_Money = (PlayerPrefs.GetInt("pmoney"));
+			p_Money = PlayerPrefs.GetInt("pmoney");
 		}
 	}
 	

@@ -57,7 +57,7 @@ public class gLevels : MonoBehaviour {
 				string lvl = "lvl" + (i+1).ToString();
 				
 				if (PlayerPrefs.HasKey (lvl)) {
-					stars = (PlayerPrefs.GetInt (lvl));
+					stars = PlayerPrefs.GetInt (lvl);
 				}
 				// Saved counts outside 0 to 3 leave the sprite unchanged.
 				if(stars >= 0 && stars < 4)
@@ -88,16 +88,16 @@ public class gLevels : MonoBehaviour {
 
 	void LoadPlayerData() {
 		if (PlayerPrefs.HasKey ("pclevel")) {
-			p_currentLevel = (PlayerPrefs.GetInt("pclevel"));
+			p_currentLevel = PlayerPrefs.GetInt("pclevel");
 		}
 		if (PlayerPrefs.HasKey ("pelevel")) {
-			p_endedLevel = (PlayerPrefs.GetInt("pelevel"));
+			p_endedLevel = PlayerPrefs.GetInt("pelevel");
 		}
 		if (PlayerPrefs.HasKey ("pscore")) {
-			p_Score = (PlayerPrefs.GetInt("pscore"));
+			p_Score = PlayerPrefs.GetInt("pscore");
 		}
 		if (PlayerPrefs.HasKey ("pmoney")) {
-			p_Money = (PlayerPrefs.GetInt("pmoney"));
+			p_Money = PlayerPrefs.GetInt("pmoney");
 		}
 	}
 	
