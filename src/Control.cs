@@ -32,14 +32,19 @@ public class Control : MonoBehaviour
 		return touches[i];
 	}
 
+	// The engine gives points with y up, so y is flipped with Screen.height.
+	bool OnRect (float x, float y)
+	{
+		return ControlRect.Contains (new Vector2 (x, Screen.height - y));
+	}
+
 	protected virtual void Start ()
 	{
 	}
 
 	protected virtual void Update ()
 	{
-		// The engine gives points with y up, so y is flipped with Screen.height.
-		bool over = ControlRect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+		bool over = OnRect (Input.mousePosition.x, Input.mousePosition.y);
 		bool pressed = Input.GetMouseButton (0);
 		bool held = mouseState == MouseState.Down || mouseState == MouseState.Stay;
 
@@ -56,7 +61,7 @@ public class Control : MonoBehaviour
 
 		touches.Clear ();
 		foreach (Touch t in Input.touches)
-			if (ControlRect.Contains (new Vector2 (t.position.x, Screen.height - t.position.y)))
+			if (OnRect (t.position.x, t.position.y))
 				touches.Add (t);
 	}
 }
