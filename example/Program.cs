@@ -148,9 +148,9 @@ public static class Host {
 			levels.blocked = new Sprite { name = "blocked" };
 			levels.star = new Sprite[5];
 			levels.btn = new GameObject[6];
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < levels.star.Length; i++)
 				levels.star[i] = new Sprite { name = "star" + i };
-			for (int i = 0; i < 6; i++) {
+			for (int i = 0; i < levels.btn.Length; i++) {
 				levels.btn[i] = Add ("btn" + (i + 1));
 				levels.btn[i].AddComponent<Image> ().sprite = new Sprite { name = "button" };
 				Add ("Image", levels.btn[i]).AddComponent<Image> ();
